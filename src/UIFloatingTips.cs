@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIFloatingTips : UIWindowBase
+{
+    public Animation m_Animation;
+    public Text Label_Info;
+
+    public override void Close()
+    {
+        base.Close();
+    }
+
+    public void Open(string txt)
+    {
+        Label_Info.text = txt;
+        // Closes itself after the length of the animation clip.
+        Invoke("Close", m_Animation.clip.length);
+    }
+}
