@@ -16,8 +16,8 @@ public class AdsManager : MonoBehaviour
 
 	public enum EInserType
 	{
-		LevelSceneWin = 1,
-		LevelSceneLose = 2
+		GameOver_Win = 1,
+		GameOver_Lose = 2
 	}
 
 	public enum ERewardVideoType
@@ -68,7 +68,7 @@ public class AdsManager : MonoBehaviour
 		WJUtils.onAdsClick += OnAdsClick;
 
 
-		if (GameSetting.AppPlatform != AppPlatform.Android)
+		if (GameSetting.AppPlatform != PlatformVersion.ChineseAndroid)
 			ADS_CD_INSERT = 20f;
 
 	}

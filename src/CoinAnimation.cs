@@ -15,7 +15,7 @@ public class CoinAnimation : MonoBehaviour
     /// Starts at a random point within CircleRange of startLocal, moves to endLocal over Duration,
     /// then calls onEnd and destroys itself.
     /// </summary>
-    public void Play(Vector3 startLocal, Vector3 endLocal, System.Action onEnd)
+    public void Play(Vector3 startLocal, Vector3 endLocal, System.Action onEnd = null)
     {
         Random.InitState((int)(Time.realtimeSinceStartup * 100));
         OnEnd = onEnd;

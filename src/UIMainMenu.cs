@@ -1,4 +1,3 @@
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
@@ -28,6 +27,8 @@ public class UIMainMenu : UIWindowBase
 
     private void Start()
     {
+        // The player info shows the coins; its coin button opens the Shop, whose close returns here.
+        UIManager.CreatPlayerInfoItem(Root_PlayerInfo).Init(UIShop.GotoIAPSource.MainPageTopRightDiamond, null, UIManager.Instance.ReturnMainMenu, true);
         // While the tips window is open, its Close runs this check.
         if (UIManager.Instance.GetOpenWindow<UIGDPRTips>(EUIName.GDPRTips) == null)
         {
