@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a fresh engine state and empty saved data in a temporary folder, outside the EU unless it
+/// says otherwise, and reads what the device and service stand-ins print.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    private readonly TextWriter console = Console.Out;
+    private readonly StringWriter output = new StringWriter();
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
+        Environment.SetEnvironmentVariable("GDPR_CONSENT", null);
+        Console.SetOut(output);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+    }
+
+    /// <summary>What was printed since the last call.</summary>
+    protected string Printed()
+    {
+        string text = output.ToString();
+        output.GetStringBuilder().Clear();
+        return text;
+    }
+
+    /// <summary>Boots the Launch scene and waits until the first level's windows are open.</summary>
+    protected void Boot()
+    {
+        Player.Boot();
+        Player.Wait(3);
+    }
+
+    protected static void Click(string path)
+    {
+        Assert.True(Player.Click(path), "could not click " + path);
+    }
+
+    /// <summary>Steps frames until the condition holds; false when it never does within the time.</summary>
+    protected static bool WaitUntil(Func<bool> condition, float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.02f)
+        {
+            if (condition()) return true;
+            Player.Wait(0.02f);
+        }
+        return condition();
+    }
+}
