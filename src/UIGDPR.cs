@@ -118,6 +118,7 @@ public class UIGDPR : UIWindowBase
         Time.timeScale = 1;
         UIManager.Instance.CloseAllWindow();
         UIManager.Instance.GDPRTipsCheckShow();
+        UIManager.Instance.OpenWindow<UIGamePlay>(EUIName.GamePlay);
         UIManager.Instance.OpenWindow<UIMainMenu>(EUIName.MainMenu);
     }
 

@@ -20,6 +20,8 @@ namespace UnityEngine
         // Fresh state for each run or test.
         public static void Reset()
         {
+            // The previous run quits first: like Unity on quitting, its objects get OnDisable and OnDestroy.
+            foreach (var root in Roots()) DestroyNow(root);
             foreach (var go in s_Objects.ToArray()) MarkDestroyed(go);
             foreach (var c in s_Components.ToArray()) c.m_Destroyed = true;
             s_Objects.Clear();

@@ -183,6 +183,8 @@ namespace UnityEngine
         internal static readonly List<Joint> s_Joints = new List<Joint>();
         // Pairs that touched and have not separated since: they send OnCollisionEnter only once.
         static readonly List<(Collider a, Collider b)> s_Touching = new List<(Collider, Collider)>();
+        // This step's move of each moving body, worked out before any sweep.
+        static readonly Dictionary<Rigidbody, Vector3> s_Planned = new Dictionary<Rigidbody, Vector3>();
 
         // From ProjectSettings/TagManager.json, read once.
         internal static Dictionary<string, int> s_LayerNumbers;
@@ -260,6 +262,7 @@ namespace UnityEngine
             // Every body's move is worked out from where all bodies stand at the start of the step.
             var touches = new List<(Collider self, Collider other, Vector3 point)>();
             var moves = new List<(Rigidbody body, Vector3 target, int depth)>();
+            s_Planned.Clear();
             foreach (Rigidbody body in s_Bodies.ToArray())
             {
                 if (body == null || body.isKinematic || !body.gameObject.activeInHierarchy) continue;
@@ -270,6 +273,10 @@ namespace UnityEngine
                     if (body.drag > 0f) body.velocity *= Mathf.Max(0f, 1f - body.drag * dt);
                     move = body.velocity * dt;
                 }
+                s_Planned[body] = move;
+            }
+            foreach (var (body, move) in s_Planned)
+            {
                 float stopAt = Sweep(body, move, touches);
                 if (stopAt < 1f) body.velocity = Vector3.zero;
                 if (move != Vector3.zero) moves.Add((body, body.transform.position + move * stopAt, Depth(body.transform)));
@@ -308,9 +315,13 @@ namespace UnityEngine
                     if (!CanTouch(mine, other)) continue;
                     Vector3 otherCenter = other.WorldCenter;
                     float reach = myRadius + other.WorldRadius;
-                    if (!SweepSphere(start, move, otherCenter, reach, out float t)) continue;
+                    // Against another moving body, the relative move: two bodies flying side by side never meet.
+                    Rigidbody otherMoving = other.attachedRigidbody;
+                    Vector3 relative = otherMoving != null && s_Planned.TryGetValue(otherMoving, out Vector3 otherMove) ? move - otherMove : move;
+                    if (!SweepSphere(start, relative, otherCenter, reach, out float t)) continue;
                     Vector3 at = start + move * t;
-                    Vector3 point = reach > 0f ? at + (otherCenter - at) * (myRadius / reach) : at;
+                    Vector3 otherAt = otherCenter + (move - relative) * t;
+                    Vector3 point = reach > 0f ? at + (otherAt - at) * (myRadius / reach) : at;
                     hits.Add((t, mine, other, point));
 
                     Rigidbody otherBody = other.attachedRigidbody;
