@@ -7,34 +7,6 @@ using Xunit;
 public class GameOverTests : GameTest
 {
     private const string Root = "UIRoot/RootWindow/";
-    private readonly List<CharacterUnit> targeted = new List<CharacterUnit>();
-
-    /// <summary>In bullet time, the enemy (or hostage too) not shot at yet that the line from the gun through the crosshair meets.</summary>
-    private CharacterUnit UnderCrosshair(bool hostages)
-    {
-        if (!GameManager.Instance.IsBulletTime) return null;
-        Vector3 from = PlayerController.Instance.ShootPosition;
-        RaycastHit hit;
-        if (!Physics.Raycast(from, GameManager.Instance.AimPosition - from, out hit, 100f, 1 << LayerMask.NameToLayer("Character"))) return null;
-        for (Transform t = hit.collider.transform; t != null; t = t.parent)
-        {
-            CharacterUnit unit = t.GetComponent<CharacterUnit>();
-            if (unit != null) return targeted.Contains(unit) || !(unit is EnemyUnit || hostages && unit is HostageUnit) ? null : unit;
-        }
-        return null;
-    }
-
-    /// <summary>Starts the stage and shoots each of that many characters when it comes under the crosshair.</summary>
-    private void ShootStage(int characters, bool hostages = false)
-    {
-        Click(Root + "MainMenu/Start");
-        for (int i = 0; i < characters; i++)
-        {
-            Assert.True(WaitUntil(() => UnderCrosshair(hostages) != null, 8), "nobody under the crosshair");
-            targeted.Add(UnderCrosshair(hostages));
-            Click(Root + "GamePlay/Shoot");
-        }
-    }
 
     private static bool Shows(string text) => Player.Screen().Contains(text);
 

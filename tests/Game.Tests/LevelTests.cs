@@ -1,48 +1,27 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 public class LevelTests : GameTest
 {
-    private const string Shoot = "UIRoot/RootWindow/GamePlay/Shoot";
-    private readonly List<EnemyUnit> targeted = new List<EnemyUnit>();
-
-    /// <summary>In bullet time, the line from the gun through the crosshair meets an enemy not shot at yet.</summary>
-    private EnemyUnit EnemyUnderCrosshair()
-    {
-        if (!GameManager.Instance.IsBulletTime) return null;
-        Vector3 from = PlayerController.Instance.ShootPosition;
-        Vector3 to = GameManager.Instance.AimPosition;
-        RaycastHit hit;
-        if (!Physics.Raycast(from, to - from, out hit, 100f, 1 << LayerMask.NameToLayer("Character"))) return null;
-        for (Transform t = hit.collider.transform; t != null; t = t.parent)
-        {
-            EnemyUnit enemy = t.GetComponent<EnemyUnit>();
-            if (enemy != null) return targeted.Contains(enemy) ? null : enemy;
-        }
-        return null;
-    }
-
-    /// <summary>Starts the stage and shoots each time a new enemy is under the crosshair.</summary>
-    private void ShootStage(int enemies)
-    {
-        Click("UIRoot/RootWindow/MainMenu/Start");
-        for (int i = 0; i < enemies; i++)
-        {
-            Assert.True(WaitUntil(() => EnemyUnderCrosshair() != null, 8), "no enemy under the crosshair");
-            targeted.Add(EnemyUnderCrosshair());
-            Click(Shoot);
-        }
-    }
-
     [Fact]
     public void ShootingEveryEnemyWinsTheLevelWithItsStars()
     {
         Boot();
         ShootStage(1);
-        Assert.True(WaitUntil(() => Player.Screen().Contains("MainMenu/Start"), 10));
+        Assert.True(WaitUntil(() => Player.Screen().Contains("MainMenu/Start"), 10), "the next stage's menu did not open");
+        Assert.Equal(1, GameManager.Instance.NowLevelIndex);
         ShootStage(2);
-        Assert.True(WaitUntil(() => Player.Screen().Contains("GameOver/Win/Next"), 10));
-        System.IO.File.AppendAllText("/tmp/dbg.txt", Player.Screen() + Printed());
+        Assert.True(WaitUntil(() => Player.Screen().Contains("GameOver/Win/Next"), 10), "no Game Over win");
+
+        string screen = Player.Screen();
+        Assert.Contains("Win/Stars/Star3", screen);
+        Assert.True(targeted.TrueForAll(enemy => enemy.IsDead));
+        Assert.True(PlayerController.Instance.GetComponent<CharacterUnit>().enabled);
+        Assert.Equal(1, GameData.GetLevelIndex());
+        Assert.Equal(1, GameData.GetLevelLastPlay());
+        Assert.Equal(1, LevelDataManager.Instance.GetFirstClearTimes(0));
+        string printed = Printed();
+        Assert.Contains("[track] episodeEnd", printed);
+        Assert.Contains("[sound] win", printed);
     }
 }
