@@ -17,7 +17,7 @@ public class ButtonSoundEffect : MonoBehaviour
 
             if (this.type == ButtonSoundEffect.ButtonType.Nomal)
             {
-                Common.PlaySoundEffect("SFX:button");
+                Common.PlaySoundEffect("Common:button");
             }
         });
     }

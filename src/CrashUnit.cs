@@ -24,7 +24,7 @@ public class CrashUnit : MonoBehaviour
             Full.gameObject.SetActive(false);
         }
 
-        for (int i = 0; i < transform.childCount; i++)
+        for (int i = transform.childCount - 1; i >= 0; i--)
         {
             if (transform.GetChild(i) == Full) continue;
             Rigidbody temp = transform.GetChild(i).gameObject.AddComponent<Rigidbody>();

@@ -144,7 +144,13 @@ namespace UnityEngine
         internal static void RunFrame()
         {
             foreach (var co in s_Routines.ToArray())
-                if (!co.m_Done && Ready(co)) Step(co);
+            {
+                bool ready;
+                // An exception in a WaitUntil/WaitWhile condition is logged and ends that coroutine only.
+                try { ready = !co.m_Done && Ready(co); }
+                catch (Exception ex) { Lifecycle.Report(ex); Stop(co); continue; }
+                if (ready) Step(co);
+            }
 
             foreach (var inv in s_Invokes.ToArray())
             {

@@ -103,7 +103,6 @@ public class GameOverTests : GameTest
     public void TheInterstitialAfterGameOverKeepsItsCooldownNetworkAndNoAdsRules()
     {
         AdsManager.Time_Last_InsertAds = 0; // static: a stamp from an earlier test's session would count as a cooldown here
-        PlayerPrefs.DeleteAll();
         GameData.SetLevelIndex(2);
         Boot();
         Player.Wait(8); // the cooldown also counts from the start of the session

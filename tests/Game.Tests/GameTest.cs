@@ -19,6 +19,8 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
         Environment.SetEnvironmentVariable("GDPR_CONSENT", null);
+        // Drops what PlayerPrefs still holds from an earlier test.
+        PlayerPrefs.DeleteAll();
         Console.SetOut(output);
     }
 

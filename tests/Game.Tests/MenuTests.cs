@@ -55,7 +55,6 @@ public class MenuTests : GameTest
     [Fact]
     public void CoinsShowCountUpWithFlyingCoinsAndTheCoinButtonOpensTheShop()
     {
-        PlayerPrefs.DeleteAll();
         GameData.SetCoin(120, null, false);
         Boot();
         PlayerInfoItem info = UIMainMenu.Instance.GetComponentInChildren<PlayerInfoItem>();

@@ -5,17 +5,10 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-    /// <summary>Saved data written before the boot (DeleteAll drops what PlayerPrefs still holds from an earlier test).</summary>
-    private static void SavedLevelIndex(int index)
-    {
-        PlayerPrefs.DeleteAll();
-        GameData.SetLevelIndex(index);
-    }
-
     [Fact]
     public void StartLoadsTheSavedLevelThroughPreloadingWithHudAndMenu()
     {
-        SavedLevelIndex(1);
+        GameData.SetLevelIndex(1);
         Player.Boot();
         string started = Printed();
         Assert.Contains("[sdk] start com.selsalia.bullettimes", started);
@@ -45,7 +38,7 @@ public class StartTests : GameTest
     [Fact]
     public void OfflinePastLevelIndexFourShowsTheNetWarningUntilOnlineAgain()
     {
-        SavedLevelIndex(5);
+        GameData.SetLevelIndex(5);
         Player.Boot();
         Player.Network(false);
         Player.Wait(3);
