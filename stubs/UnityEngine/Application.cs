@@ -4,14 +4,11 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+        Chinese, English, French, ChineseSimplified, ChineseTraditional
     }
 
     public static class Application
@@ -59,7 +56,6 @@ namespace UnityEngine
 
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogError(object message) => Log(message);
-        public static void LogException(Exception exception) => Log(exception);
         public static void LogException(Exception exception, Object context) => Log(exception);
     }
 

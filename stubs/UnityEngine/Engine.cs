@@ -64,6 +64,14 @@ namespace UnityEngine
 
         internal static void ScheduleDestroy(Object obj, float time) => s_PendingDestroy.Add((obj, time));
 
+        // Destroyed at the end of this frame, it or a parent: the next frame the phone shows no longer has it.
+        internal static bool DestroyDue(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+                if (s_PendingDestroy.Exists(p => ReferenceEquals(p.obj, t.gameObject) && p.time <= Time.time + 1e-5f)) return true;
+            return false;
+        }
+
         internal static void DestroyNow(Object obj)
         {
             if (!Object.IsAlive(obj)) return;

@@ -85,12 +85,6 @@ namespace UnityEngine.EventSystems
 
         [SerializeField] private List<Entry> m_Triggers = new List<Entry>();
 
-        public List<Entry> triggers
-        {
-            get => m_Triggers;
-            set => m_Triggers = value;
-        }
-
         private void Execute(EventTriggerType id, BaseEventData eventData)
         {
             foreach (Entry entry in m_Triggers.ToArray())

@@ -8,7 +8,6 @@ using System.Runtime.ExceptionServices;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     // One persistent call: a method by name on a target (a component, or the GameObject), with an optional fixed argument.
@@ -91,14 +90,9 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        readonly List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call) => m_Listeners.Add(call);
-
         public void Invoke(T0 arg0)
         {
             InvokePersistent(arg0);
-            foreach (var l in m_Listeners.ToArray()) l(arg0);
         }
     }
 }

@@ -138,29 +138,19 @@ namespace UnityEngine
     {
         internal Collision(Collider other, Vector3 point)
         {
-            collider = other;
             rigidbody = other.attachedRigidbody;
-            gameObject = other.gameObject;
             contacts = new[] { new ContactPoint { m_Point = point } };
         }
 
         public Rigidbody rigidbody { get; }
-        public Collider collider { get; }
-        public GameObject gameObject { get; }
         public ContactPoint[] contacts { get; }
     }
 
     public struct RaycastHit
     {
         internal Collider m_Collider;
-        internal Vector3 m_Point;
-        internal float m_Distance;
 
         public Collider collider => m_Collider;
-        public Rigidbody rigidbody => m_Collider != null ? m_Collider.attachedRigidbody : null;
-        public Transform transform => m_Collider != null ? m_Collider.transform : null;
-        public Vector3 point => m_Point;
-        public float distance => m_Distance;
     }
 
     public struct LayerMask
@@ -221,7 +211,7 @@ namespace UnityEngine
                 if (t < 0f || t > nearest) continue;
                 nearest = t;
                 found = true;
-                hitInfo = new RaycastHit { m_Collider = c, m_Point = origin + dir * t, m_Distance = t };
+                hitInfo = new RaycastHit { m_Collider = c };
             }
             return found;
         }

@@ -76,6 +76,7 @@ namespace UnityEngine
                 if (!root.activeInHierarchy || root.GetComponentInChildren<Canvas>(true) == null) continue;
                 foreach (var go in root.SelfAndDescendants(false))
                 {
+                    if (Engine.DestroyDue(go)) continue;
                     var parts = new List<string>();
                     var button = go.GetComponent<Button>();
                     if (button != null && button.enabled) parts.Add(Interactable(button) ? "[button]" : "[button off]");

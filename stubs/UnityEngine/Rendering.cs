@@ -106,7 +106,6 @@ namespace UnityEngine
     /// </summary>
     public class Renderer : Component
     {
-        public bool enabled = true;
         [SerializeField] private Material m_Material;
         private bool m_OwnsMaterial;
 
@@ -159,7 +158,6 @@ namespace UnityEngine
     [Flags]
     public enum DepthTextureMode
     {
-        None = 0,
         Depth = 1,
     }
 

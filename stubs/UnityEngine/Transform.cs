@@ -18,7 +18,6 @@ namespace UnityEngine
         public Transform parent
         {
             get => m_Parent;
-            set => SetParent(value, true);
         }
 
         public Transform root
@@ -155,8 +154,6 @@ namespace UnityEngine
         }
 
         // A path as the Player writes it: names from this root down; "(Clone)" suffixes ignored.
-        internal static bool MatchPath(Transform t, string path) => PathOf(t) == path;
-
         internal static string PathOf(Transform t)
         {
             string p = StripClone(t.gameObject.name);

@@ -34,7 +34,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
 
         // Sizes the image to its sprite's pixels: a placeholder sprite has no size, so nothing changes.
         public void SetNativeSize()
@@ -44,7 +43,6 @@ namespace UnityEngine.UI
 
     public class RawImage : Graphic
     {
-        public Texture texture;
         public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
     }
 
