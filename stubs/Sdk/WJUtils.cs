@@ -25,7 +25,6 @@ public static class WJUtils
 
     private static float s_VideoLoadStart;
     private static readonly HashSet<string> s_Unlocked = new HashSet<string>();
-    private static bool s_AdsConsent = true;
     private static bool s_BannerShown;
 
     /// <summary>
@@ -66,7 +65,6 @@ public static class WJUtils
 
     public static void setGDPRAdsConsent(bool consent)
     {
-        s_AdsConsent = consent;
         Console.WriteLine("[consent] ads " + (consent ? "allowed" : "denied"));
     }
 
