@@ -4,22 +4,13 @@ using UnityEngine;
 namespace TORVILOR
 {
     /// <summary>
-    /// Reads the asset named after TAsset from Resources, once.
+    /// Reads the asset named after TAsset from Resources (which loads it once).
     /// </summary>
     public class IScriptableObjectReader<TReader, TAsset> where TAsset : UnityEngine.ScriptableObject
     {
-        private static TAsset s_Asset;
-
         public static TAsset ScriptableObject
         {
-            get
-            {
-                if (s_Asset == null)
-                {
-                    s_Asset = Resources.Load<TAsset>(typeof(TAsset).Name);
-                }
-                return s_Asset;
-            }
+            get { return Resources.Load<TAsset>(typeof(TAsset).Name); }
         }
     }
 

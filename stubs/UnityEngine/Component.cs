@@ -53,7 +53,11 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
-                throw new InvalidOperationException($"Coroutine couldn't be started because the game object '{name}' is inactive!");
+            {
+                // As Unity: an error is logged, no coroutine runs, and the caller carries on.
+                Debug.LogError($"Coroutine couldn't be started because the game object '{name}' is inactive!");
+                return null;
+            }
             return Scheduler.Start(this, routine);
         }
 

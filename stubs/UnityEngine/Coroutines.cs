@@ -46,8 +46,6 @@ namespace UnityEngine
         internal object m_Wait;          // what it waits for (null: the next frame)
         internal int m_Tick;             // Engine tick when it started waiting
         internal float m_ResumeTime;     // for WaitForSeconds
-        internal Coroutine m_Child;      // nested routine it waits for
-        internal Coroutine m_Parent;     // routine waiting for this one
     }
 
     internal static class Scheduler
@@ -93,38 +91,13 @@ namespace UnityEngine
             if (co.m_Done) return;  // stopped from inside
             if (!more)
             {
-                Finish(co);
+                Stop(co);
                 return;
             }
             object y = co.m_Routine.Current;
             co.m_Wait = y;
             co.m_Tick = y is WaitForEndOfFrame ? Engine.EndTick : Engine.UpdateTick;
             if (y is WaitForSeconds w) co.m_ResumeTime = Time.time + w.m_Seconds;
-            if (y is IEnumerator e && !(y is CustomYieldInstruction))
-            {
-                var child = new Coroutine { m_Owner = co.m_Owner, m_Routine = e, m_Parent = co };
-                co.m_Child = child;
-                co.m_Wait = child;
-                s_Routines.Add(child);
-                Step(child);
-            }
-            else if (y is Coroutine c)
-            {
-                if (c.m_Done) co.m_Wait = null;
-                else { co.m_Child = c; c.m_Parent = co; }
-            }
-        }
-
-        static void Finish(Coroutine co)
-        {
-            co.m_Done = true;
-            s_Routines.Remove(co);
-            var parent = co.m_Parent;
-            if (parent != null && !parent.m_Done && parent.m_Child == co)
-            {
-                parent.m_Child = null;
-                Step(parent);
-            }
         }
 
         static bool Ready(Coroutine co)
@@ -134,8 +107,6 @@ namespace UnityEngine
                 case WaitForEndOfFrame _: return false;
                 case WaitForSeconds _: return co.m_Tick < Engine.UpdateTick && Time.time + 1e-5f >= co.m_ResumeTime;
                 case CustomYieldInstruction cy: return co.m_Tick < Engine.UpdateTick && !cy.keepWaiting;
-                case Coroutine _: return false;
-                case AsyncOperation op: return op.isDone;
                 default: return co.m_Tick < Engine.UpdateTick;
             }
         }
@@ -171,7 +142,8 @@ namespace UnityEngine
         internal static void Stop(Coroutine co)
         {
             if (co == null) return;
-            for (var c = co; c != null; c = c.m_Child) { c.m_Done = true; s_Routines.Remove(c); }
+            co.m_Done = true;
+            s_Routines.Remove(co);
         }
 
         internal static void StopAll(MonoBehaviour owner)

@@ -23,7 +23,6 @@ namespace UnityEngine
             // The previous run quits first: like Unity on quitting, its objects get OnDisable and OnDestroy.
             foreach (var root in Roots()) DestroyNow(root);
             foreach (var go in s_Objects.ToArray()) MarkDestroyed(go);
-            foreach (var c in s_Components.ToArray()) c.m_Destroyed = true;
             s_Objects.Clear();
             s_Components.Clear();
             s_PendingDestroy.Clear();
@@ -198,8 +197,7 @@ namespace UnityEngine
             if (m == null) return;
             try
             {
-                object r = m.Invoke(c, args);
-                if (r is IEnumerator e && c is MonoBehaviour mb && mb.gameObject.activeInHierarchy) mb.StartCoroutine(e);
+                m.Invoke(c, args);
             }
             catch (TargetInvocationException ex)
             {

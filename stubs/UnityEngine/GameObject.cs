@@ -78,16 +78,7 @@ namespace UnityEngine
 
         internal Component AddComponentDormant(Type type)
         {
-            if (type == typeof(Transform)) return m_Transform;
-            if (type == typeof(RectTransform))
-            {
-                if (m_Transform is RectTransform) return m_Transform;
-                var rt = new RectTransform();
-                rt.TakeOver(m_Transform);
-                m_Components[0] = rt;
-                m_Transform = rt;
-                return rt;
-            }
+            if (type == typeof(Transform) || type == typeof(RectTransform) && m_Transform is RectTransform) return m_Transform;
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
             m_Components.Add(c);

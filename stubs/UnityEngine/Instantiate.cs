@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3 pos, Quaternion rot, bool setPose = false)
+        internal static Object Clone(Object original, Transform parent, Vector3 pos, Quaternion rot, bool setPose = false)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
@@ -19,7 +19,7 @@ namespace UnityEngine
                 if (pair.Key is Component c) CopyFields(c, pair.Value, map, typeof(Component));
 
             Transform st = src.transform, ct = copy.transform;
-            if (parent != null && !worldSpace)
+            if (parent != null)
             {
                 ct.m_LocalPosition = st.m_LocalPosition;
                 ct.m_LocalRotation = st.m_LocalRotation;
@@ -31,14 +31,6 @@ namespace UnityEngine
                 ct.m_LocalPosition = st.position;
                 ct.m_LocalRotation = st.rotation;
                 ct.m_LocalScale = st.m_LocalScale;
-                if (parent != null)
-                {
-                    Vector3 p = ct.m_LocalPosition;
-                    Quaternion r = ct.m_LocalRotation;
-                    Attach(ct, parent);
-                    ct.position = p;
-                    ct.rotation = r;
-                }
             }
             if (setPose)
             {
@@ -130,7 +122,7 @@ namespace UnityEngine
 
         internal static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.GetCustomAttribute<NonSerializedAttribute>() != null) return false;
             if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) return false;
             return IsSerializableType(f.FieldType);
         }
@@ -144,7 +136,7 @@ namespace UnityEngine
             if (t.IsValueType && t.Assembly == typeof(Object).Assembly) return true;
             if (t.IsAbstract || t.IsInterface || typeof(Delegate).IsAssignableFrom(t)) return false;
             if (t.Assembly == typeof(object).Assembly) return false;
-            return t.IsSerializable;
+            return t.GetCustomAttribute<SerializableAttribute>() != null;
         }
     }
 }

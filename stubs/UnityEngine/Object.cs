@@ -38,15 +38,13 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, Vector3.zero, Quaternion.identity);
+        public static Object Instantiate(Object original) => Cloner.Clone(original, null, Vector3.zero, Quaternion.identity);
 
-        public static Object Instantiate(Object original, Transform parent) => Instantiate(original, parent, false);
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-            => Cloner.Clone(original, parent, instantiateInWorldSpace, Vector3.zero, Quaternion.identity);
+        public static Object Instantiate(Object original, Transform parent)
+            => Cloner.Clone(original, parent, Vector3.zero, Quaternion.identity);
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-            => Cloner.Clone(original, null, false, position, rotation, true);
+            => Cloner.Clone(original, null, position, rotation, true);
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);

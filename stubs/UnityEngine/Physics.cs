@@ -9,9 +9,7 @@ namespace UnityEngine
     public enum ForceMode
     {
         Force = 0,
-        Impulse = 1,
         VelocityChange = 2,
-        Acceleration = 5,
     }
 
     /// <summary>
@@ -20,7 +18,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public float mass = 1f;
-        public float drag;
         public bool useGravity = true;
         public bool isKinematic;
         public Vector3 velocity;
@@ -59,8 +56,6 @@ namespace UnityEngine
             switch (mode)
             {
                 case ForceMode.Force: velocity += force * (Time.fixedDeltaTime / mass); break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
                 case ForceMode.VelocityChange: velocity += force; break;
             }
         }
@@ -260,7 +255,6 @@ namespace UnityEngine
                 if (!held.Contains(body))
                 {
                     if (body.useGravity) body.velocity += Gravity * dt;
-                    if (body.drag > 0f) body.velocity *= Mathf.Max(0f, 1f - body.drag * dt);
                     move = body.velocity * dt;
                 }
                 s_Planned[body] = move;

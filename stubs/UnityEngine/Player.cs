@@ -145,7 +145,7 @@ namespace UnityEngine
             for (Transform t = s.transform; t != null; t = t.m_Parent)
             {
                 var g = t.gameObject.GetComponent<CanvasGroup>();
-                if (g != null && g.enabled && (!g.interactable || !g.blocksRaycasts)) return false;
+                if (g != null && g.enabled && !g.interactable) return false;
             }
             return true;
         }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine): PlayerPrefs kept in prefs.json in Application.persistentDataPath.
+// Stand-in for Unity's engine (UnityEngine): PlayerPrefs held in memory, written to prefs.json in Application.persistentDataPath by Save.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -53,7 +53,6 @@ namespace UnityEngine
             Load();
             s_Strings.Remove(key);
             s_Ints[key] = value;
-            Write();
         }
 
         public static void SetString(string key, string value)
@@ -61,7 +60,6 @@ namespace UnityEngine
             Load();
             s_Ints.Remove(key);
             s_Strings[key] = value;
-            Write();
         }
 
         public static bool HasKey(string key)
@@ -75,7 +73,6 @@ namespace UnityEngine
             Load();
             s_Ints.Clear();
             s_Strings.Clear();
-            Write();
         }
 
         public static void Save()

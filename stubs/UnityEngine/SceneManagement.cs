@@ -10,7 +10,6 @@ namespace UnityEngine
 {
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get; internal set; }
     }
 }
 
@@ -30,7 +29,7 @@ namespace UnityEngine.SceneManagement
     {
         static List<string> s_BuildList = new List<string>();
         static Scene s_Active = new Scene { m_Name = "", m_BuildIndex = -1 };
-        static readonly List<(int index, LoadSceneMode mode, AsyncOperation op)> s_Pending = new List<(int, LoadSceneMode, AsyncOperation)>();
+        static readonly List<(int index, LoadSceneMode mode)> s_Pending = new List<(int, LoadSceneMode)>();
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
@@ -63,9 +62,8 @@ namespace UnityEngine.SceneManagement
                 Debug.LogError($"Scene {index} couldn't be loaded because it has not been added to the build settings.");
                 return null;
             }
-            var op = new AsyncOperation();
-            s_Pending.Add((index, mode, op));
-            return op;
+            s_Pending.Add((index, mode));
+            return new AsyncOperation();
         }
 
         // End of frame: each queued load replaces the world's roots (except those kept with DontDestroyOnLoad).
@@ -73,10 +71,9 @@ namespace UnityEngine.SceneManagement
         {
             while (s_Pending.Count > 0)
             {
-                var (index, mode, op) = s_Pending[0];
+                var (index, mode) = s_Pending[0];
                 s_Pending.RemoveAt(0);
                 LoadNow(index, mode);
-                op.isDone = true;
             }
         }
 

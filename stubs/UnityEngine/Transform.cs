@@ -183,17 +183,5 @@ namespace UnityEngine
                 anchoredPosition += Vector2.Scale(d, pivot);
             }
         }
-
-        internal void TakeOver(Transform old)
-        {
-            m_GameObject = old.m_GameObject;
-            m_Parent = old.m_Parent;
-            m_LocalPosition = old.m_LocalPosition;
-            m_LocalRotation = old.m_LocalRotation;
-            m_LocalScale = old.m_LocalScale;
-            m_Children.AddRange(old.m_Children);
-            foreach (var c in m_Children) c.m_Parent = this;
-            if (m_Parent != null) m_Parent.m_Children[m_Parent.m_Children.IndexOf(old)] = this;
-        }
     }
 }

@@ -85,11 +85,7 @@ public class GameOverTests : GameTest
     public void NextAfterAWinLoadsTheNextLevelThroughPreloading()
     {
         Boot();
-        ShootStage(1);
-        Assert.True(WaitUntil(() => Shows("MainMenu/Start"), 10));
-        targeted.Clear();
-        ShootStage(2);
-        Assert.True(WaitUntil(() => Shows("GameOver/Win/Next"), 10));
+        WinLevel1();
 
         Click(Root + "GameOver/Win/Next");
         Player.Wait(0.1f);

@@ -88,4 +88,13 @@ public abstract class GameTest : IDisposable
             Click("UIRoot/RootWindow/GamePlay/Shoot");
         }
     }
+
+    /// <summary>Wins Level1: its first stage's enemy, then the next stage's two, until Game Over shows the win.</summary>
+    protected void WinLevel1()
+    {
+        ShootStage(1);
+        Assert.True(WaitUntil(() => Player.Screen().Contains("MainMenu/Start"), 10), "the next stage's menu did not open");
+        ShootStage(2);
+        Assert.True(WaitUntil(() => Player.Screen().Contains("GameOver/Win/Next"), 10), "no Game Over win");
+    }
 }

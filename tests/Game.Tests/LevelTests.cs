@@ -7,12 +7,9 @@ public class LevelTests : GameTest
     public void ShootingEveryEnemyWinsTheLevelWithItsStars()
     {
         Boot();
-        ShootStage(1);
-        Assert.True(WaitUntil(() => Player.Screen().Contains("MainMenu/Start"), 10), "the next stage's menu did not open");
-        Assert.Equal(1, GameManager.Instance.NowLevelIndex);
-        ShootStage(2);
-        Assert.True(WaitUntil(() => Player.Screen().Contains("GameOver/Win/Next"), 10), "no Game Over win");
+        WinLevel1();
 
+        Assert.Equal(1, GameManager.Instance.NowLevelIndex);
         string screen = Player.Screen();
         Assert.Contains("Win/Stars/Star3", screen);
         Assert.True(targeted.TrueForAll(enemy => enemy.IsDead));

@@ -65,6 +65,11 @@ public class MenuTests : GameTest
         int shown = int.Parse(info.Label_Coin.text);
         Assert.InRange(shown, 121, 149);
         Assert.NotEqual(0, info.Root_CoinAnime.childCount);
+        // CoinAnimation: each coin flies to the coin icon.
+        Transform coin = info.Root_CoinAnime.GetChild(0);
+        float far = Vector3.Distance(coin.position, info.Im_Coin.transform.position);
+        Player.Wait(0.2f);
+        Assert.True(Vector3.Distance(coin.position, info.Im_Coin.transform.position) < far, "the coin did not fly to the icon");
         Player.Wait(1);
         Assert.Contains("PlayerInfo/Coin/Label \"150\"", Player.Screen());
         Assert.Equal(0, info.Root_CoinAnime.childCount);

@@ -54,8 +54,7 @@ public class SettingsTests : GameTest
         Assert.Contains("[track] levelStart", played);
         Assert.DoesNotContain("[sound]", played);
         Assert.DoesNotContain("[vibrate]", played);
-        Player.Boot();
-        Player.Wait(3);
+        Boot();
         Assert.DoesNotContain("[music]", Printed());
 
         OpenSettings();

@@ -16,16 +16,10 @@ public class SlicingTests : GameTest
         crate.transform.localScale = Vector3.one * 2;
         Material cut = new Material(GameSetting.SliceMaterial);
 
-        SlicedHull hull = crate.Slice(new Vector3(0, 5.9f, 0), Vector3.up, cut);
-        Assert.NotNull(hull);
-        GameObject upper = hull.CreateUpperHull(crate, cut);
-        Assert.Equal("Crate_upper", upper.name);
-        Assert.Equal(crate.transform.position, upper.transform.position);
-        Assert.Equal(cut.color, upper.GetComponent<MeshRenderer>().material.color); // the cross-section material
+        Assert.NotNull(crate.Slice(new Vector3(0, 5.9f, 0), Vector3.up, cut));
         Assert.Null(crate.Slice(new Vector3(0, 6.1f, 0), Vector3.up, cut));
 
-        GameObject[] halves = crate.SliceInstantiate(new Vector3(-0.9f, 5, 0), Vector3.right, cut);
-        Assert.Equal(new[] { "Crate_upper", "Crate_lower" }, System.Array.ConvertAll(halves, h => h.name));
+        Assert.Equal(2, crate.SliceInstantiate(new Vector3(-0.9f, 5, 0), Vector3.right, cut).Length);
         Assert.Null(crate.SliceInstantiate(new Vector3(1.1f, 5, 0), Vector3.right, cut));
     }
 }

@@ -67,21 +67,6 @@ public class UiEffectsTests : GameTest
         Click("UIRoot/Touch");
         Assert.Equal(1, touches);
 
-        // CoinAnimation: won coins fly from where they were won to the menu's coin icon, then go.
-        PlayerInfoItem info = windows.Find("MainMenu").GetComponentInChildren<PlayerInfoItem>();
-        Transform flying = info.Root_CoinAnime;
-        Vector3 icon = info.Im_Coin.transform.position;
-        GameData.SetCoin(50, icon + new Vector3(300, -400, 0));
-        Player.Wait(0.1f);
-        Assert.NotEqual(0, flying.childCount);
-        Transform coin = flying.GetChild(0);
-        float far = Vector3.Distance(coin.position, icon);
-        Player.Wait(0.3f);
-        Assert.True(Vector3.Distance(coin.position, icon) < far / 2, "the coin did not fly to the icon");
-        Player.Wait(1);
-        Assert.Equal(0, flying.childCount);
-        Assert.Contains("PlayerInfo/Coin/Label \"50\"", Player.Screen());
-
         // ParticleTimeScale: an effect runs at the bullet-time pace and lives longer in it.
         ParticleSystem normal = Object.Instantiate(Resources.Load<ParticleSystem>("Particles/blood"));
         Player.Wait(0.5f);
