@@ -93,17 +93,10 @@ namespace UnityEngine
             Type t = v.GetType();
             if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType) return v;
             if (depth > 10) return null;
-            if (v is Array a)
+            if (Serialization.ElementType(t) != null)
             {
-                var na = Array.CreateInstance(t.GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map, depth + 1), i);
-                return na;
-            }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var nl = (IList)Activator.CreateInstance(t);
-                foreach (var e in (IList)v) nl.Add(CopyValue(e, map, depth + 1));
-                return nl;
+                var items = (IList)v;
+                return Serialization.Collection(t, items.Count, (e, i) => CopyValue(items[i], map, depth + 1));
             }
             object copy = Serialization.New(t);
             CopyFields(v, copy, map, typeof(object), depth + 1);
@@ -120,6 +113,22 @@ namespace UnityEngine
                 ? Activator.CreateInstance(t, true)
                 : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 
+        // The element type of an array or List<T>, or null for any other type.
+        internal static Type ElementType(Type t)
+            => t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+
+        // A new array or List<T> of type t holding count items made by item(elementType, i).
+        internal static object Collection(Type t, int count, Func<Type, int, object> item)
+        {
+            Type e = ElementType(t);
+            var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(e));
+            for (int i = 0; i < count; i++) list.Add(item(e, i));
+            if (!t.IsArray) return list;
+            var arr = Array.CreateInstance(e, count);
+            list.CopyTo(arr, 0);
+            return arr;
+        }
+
         internal static bool IsSerialized(FieldInfo f)
         {
             if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.GetCustomAttribute<NonSerializedAttribute>() != null) return false;
@@ -131,8 +140,7 @@ namespace UnityEngine
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;
             if (typeof(Object).IsAssignableFrom(t)) return true;
-            if (t.IsArray) return t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType());
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializableType(t.GetGenericArguments()[0]);
+            if (ElementType(t) is Type e) return (!t.IsArray || t.GetArrayRank() == 1) && IsSerializableType(e);
             if (t.IsValueType && t.Assembly == typeof(Object).Assembly) return true;
             if (t.IsAbstract || t.IsInterface || typeof(Delegate).IsAssignableFrom(t)) return false;
             if (t.Assembly == typeof(object).Assembly) return false;

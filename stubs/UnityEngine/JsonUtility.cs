@@ -67,9 +67,8 @@ namespace UnityEngine
             else if (t.IsEnum || t == typeof(int) || t == typeof(long) || t == typeof(short) || t == typeof(byte)) w.WriteNumberValue(System.Convert.ToInt64(v));
             else if (t == typeof(float)) w.WriteNumberValue((float)v);
             else if (t == typeof(double)) w.WriteNumberValue((double)v);
-            else if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
+            else if (Serialization.ElementType(t) is Type e)
             {
-                Type e = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
                 w.WriteStartArray();
                 if (v != null) foreach (var item in (IList)v) WriteValue(w, item, e, depth + 1);
                 w.WriteEndArray();
@@ -91,18 +90,10 @@ namespace UnityEngine
             if (t == typeof(bool)) return (bool)v;
             if (t.IsEnum) return Enum.ToObject(t, (long)v);
             if (t.IsPrimitive) return System.Convert.ChangeType((double)v, t);
-            if (t.IsArray)
+            if (Serialization.ElementType(t) != null)
             {
                 var a = v.AsArray();
-                var arr = Array.CreateInstance(t.GetElementType(), a.Count);
-                for (int i = 0; i < a.Count; i++) arr.SetValue(ReadValue(a[i], t.GetElementType()), i);
-                return arr;
-            }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var list = (IList)Activator.CreateInstance(t);
-                foreach (var e in v.AsArray()) list.Add(ReadValue(e, t.GetGenericArguments()[0]));
-                return list;
+                return Serialization.Collection(t, a.Count, (e, i) => ReadValue(a[i], e));
             }
             object obj = Serialization.New(t);
             ReadObject(v.AsObject(), obj);
