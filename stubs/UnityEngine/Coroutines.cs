@@ -105,7 +105,7 @@ namespace UnityEngine
             switch (co.m_Wait)
             {
                 case WaitForEndOfFrame _: return false;
-                case WaitForSeconds _: return co.m_Tick < Engine.UpdateTick && Time.time + 1e-5f >= co.m_ResumeTime;
+                case WaitForSeconds _: return co.m_Tick < Engine.UpdateTick && Time.Reached(co.m_ResumeTime);
                 case CustomYieldInstruction cy: return co.m_Tick < Engine.UpdateTick && !cy.keepWaiting;
                 default: return co.m_Tick < Engine.UpdateTick;
             }
@@ -125,7 +125,7 @@ namespace UnityEngine
 
             foreach (var inv in s_Invokes.ToArray())
             {
-                if (!s_Invokes.Contains(inv) || inv.time > Time.time + 1e-5f) continue;
+                if (!s_Invokes.Contains(inv) || !Time.Reached(inv.time)) continue;
                 if (inv.repeat > 0f) inv.time += inv.repeat;
                 else s_Invokes.Remove(inv);
                 if (!Lifecycle.CallByName(inv.owner, inv.method, null, true))

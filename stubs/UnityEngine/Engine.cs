@@ -67,7 +67,7 @@ namespace UnityEngine
         internal static bool DestroyDue(GameObject go)
         {
             for (Transform t = go.transform; t != null; t = t.parent)
-                if (s_PendingDestroy.Exists(p => ReferenceEquals(p.obj, t.gameObject) && p.time <= Time.time + 1e-5f)) return true;
+                if (s_PendingDestroy.Exists(p => ReferenceEquals(p.obj, t.gameObject) && Time.Reached(p.time))) return true;
             return false;
         }
 
@@ -120,7 +120,7 @@ namespace UnityEngine
         {
             while (true)
             {
-                int i = s_PendingDestroy.FindIndex(p => p.time <= Time.time + 1e-5f);
+                int i = s_PendingDestroy.FindIndex(p => Time.Reached(p.time));
                 if (i < 0) break;
                 var obj = s_PendingDestroy[i].obj;
                 s_PendingDestroy.RemoveAt(i);

@@ -6,6 +6,10 @@ namespace UnityEngine
         internal const float Frame = 0.02f;
 
         public static float time { get; private set; }
+
+        // Whether game time has come to t (within float rounding of the summed frames).
+        internal static bool Reached(float t) => t <= time + 1e-5f;
+
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime => Frame;
         public static float fixedUnscaledDeltaTime => Frame;
