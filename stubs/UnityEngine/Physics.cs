@@ -228,10 +228,6 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            s_Bodies.RemoveAll(b => b == null);
-            s_Colliders.RemoveAll(c => c == null);
-            s_Joints.RemoveAll(j => j == null);
-
             var held = new List<Rigidbody>();
             foreach (Joint joint in s_Joints)
             {
