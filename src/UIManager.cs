@@ -107,10 +107,10 @@ public class UIManager : MonoBehaviour
 		{
 			Common.PlayBackground("Common:bg");
 
-			// The consent screen appears for EU users not yet verified, or for anyone with ads or
-			// analytics consent missing; verification is marked before it shows, so an EU user is
+			// The consent screen appears, while not yet verified, for EU users or for anyone with ads
+			// or analytics consent missing; verification is marked before it shows, so a user is
 			// asked only once even if they decline.
-			if ((GameData.GetGDPR_EUUser() && !GameData.GetGDPR_Verify()) || !GameData.GetGDPR_ADS() || !GameData.GetGDPR_Analytics())
+			if (!GameData.GetGDPR_Verify() && (GameData.GetGDPR_EUUser() || !GameData.GetGDPR_ADS() || !GameData.GetGDPR_Analytics()))
 			{
 				if (!GameData.GetGDPR_Verify())
 				{

@@ -111,4 +111,15 @@ public class ConsentTests : GameTest
         Assert.Contains("GDPR/Page2/Ads [toggle off]", screen);
         Assert.Contains("GDPR/Page2/Analytics [toggle on]", screen);
     }
+
+    [Fact]
+    public void AfterADeclineTheNextLaunchOpensTheMenuWithTheWarningInsteadOfConsent()
+    {
+        BootInEu();
+        DeclineAds();
+        BootInEu();
+        string screen = Player.Screen();
+        Assert.DoesNotContain("GDPR/", screen);
+        Assert.Contains("MainMenu/GDPRWarning [button]", screen);
+    }
 }
