@@ -89,9 +89,10 @@ public class BombUnit : MonoBehaviour
 
     private void OnCollisionEnter(Collision collision)
     {
-        // Reacts only to a body tagged Bullet or one on the DeadObject layer. && binds before ||,
-        // and a null rigidbody returns first.
-        if (collision.rigidbody == null || collision.rigidbody.gameObject.tag != "Bullet" && collision.rigidbody.gameObject.layer != LayerMask.NameToLayer("DeadObject"))
+        // Reacts only to a body tagged Bullet or one on the DeadObject layer, and only until the bomb
+        // has gone off (a disabled script still receives collisions). && binds before ||, and a null
+        // rigidbody returns first.
+        if (!enabled || collision.rigidbody == null || collision.rigidbody.gameObject.tag != "Bullet" && collision.rigidbody.gameObject.layer != LayerMask.NameToLayer("DeadObject"))
             return;
 
         _Explosion();

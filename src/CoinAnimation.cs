@@ -32,7 +32,7 @@ public class CoinAnimation : MonoBehaviour
         yield return new WaitWhile(() =>
         {
             transform.localPosition = Vector3.Lerp(start, end, time / Duration);
-            time += Time.fixedDeltaTime;
+            time += Time.unscaledDeltaTime;
             return time < Duration;
         });
 

@@ -27,7 +27,7 @@ public class ExpAnimation : MonoBehaviour
         yield return new WaitWhile(() =>
         {
             transform.localPosition = Vector3.Lerp(start, end, time / Duration);
-            time += Time.fixedDeltaTime;
+            time += Time.unscaledDeltaTime;
             return time < Duration;
         });
 

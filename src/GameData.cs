@@ -223,9 +223,7 @@ public class GameData
 			PlayerPrefs.Save();
 		}
 
-		if (DateTime.Now.Year > oldLoginDate.Year
-			|| DateTime.Now.Month > oldLoginDate.Month
-			|| DateTime.Now.Day > oldLoginDate.Day)
+		if (DateTime.Now.Date > oldLoginDate)
 		{
 			// On a new day, the reward becomes claimable again and the login day count grows by
 			// one.

@@ -16,7 +16,7 @@ public class HitSound : MonoBehaviour
     private void OnCollisionEnter(Collision collision)
     {
         //若与子弹碰撞 播放指定音效
-        if (collision.rigidbody == null || collision.rigidbody.gameObject.tag != HitTag) return;
+        if (!enabled || collision.rigidbody == null || collision.rigidbody.gameObject.tag != HitTag) return;
 
         // The enum name becomes the sound key, so renaming a member changes the sound played.
         Common.PlaySoundEffect("Common:"+ SoundKey.ToString());
@@ -24,8 +24,8 @@ public class HitSound : MonoBehaviour
         //若只播放一次 则关闭脚本
         if (PlayOnce)
         {
-            // A disabled script still receives collision callbacks in Unity, so this does not stop
-            // later sounds.
+            // A disabled script still receives collision callbacks in Unity; the enabled check above
+            // stops later sounds.
             enabled = false;
         }
     }

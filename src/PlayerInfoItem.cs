@@ -86,7 +86,7 @@ public class PlayerInfoItem : MonoBehaviour
     {
         // A coroutine cannot start on an inactive object, so the label is set directly and the
         // animation is skipped.
-        if (!gameObject.activeSelf)
+        if (!gameObject.activeInHierarchy)
         {
             Label_Coin.text = string.Empty + num;
             return;
@@ -126,10 +126,10 @@ public class PlayerInfoItem : MonoBehaviour
                 creatCoinInterval = 0.1f;
             }
 
-			// The countdown subtracts fixedDeltaTime on each per-frame check, so the real run time
-			// depends on frame rate rather than on Duratoin_AddCoin.
-			duration -= Time.fixedDeltaTime;
-            creatCoinInterval-= Time.fixedDeltaTime;
+			// The countdown subtracts each frame's unscaled time, so it lasts Duratoin_AddCoin
+			// seconds at any frame rate.
+			duration -= Time.unscaledDeltaTime;
+            creatCoinInterval-= Time.unscaledDeltaTime;
 			return duration > 0;
 		}); 
 

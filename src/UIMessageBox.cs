@@ -36,6 +36,7 @@ public class UIMessageBox : UIWindowBase
         Text_Info.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
         Im_mask.gameObject.SetActive(false);
         Btn_Sure.gameObject.SetActive(false);
+        m_CanvasGroup.alpha = 1;
         if (Co_FloatClose != null)
         {
             StopCoroutine(Co_FloatClose);

@@ -55,7 +55,7 @@ public class UIPreloading : UIWindowBase
         float duration = m_Duration;
 
         yield return new WaitWhile(()=> {
-            duration -= Time.fixedUnscaledDeltaTime;
+            duration -= Time.unscaledDeltaTime;
             if (duration <= 0)
             {
                 // Gives count dots. For example, 3 gives "...".
@@ -80,7 +80,7 @@ public class UIPreloading : UIWindowBase
         float duration = m_CloseDutation;
 
         yield return new WaitWhile(()=> {
-            duration -= Time.fixedDeltaTime;
+            duration -= Time.unscaledDeltaTime;
             // The lerp factor clamps to 0..1. With the default 2 seconds, alpha stays 1 for the
             // first second, then fades. At duration 0.25, alpha is 0.25.
             m_Group.alpha = Mathf.Lerp(1, 0, 1 - duration);

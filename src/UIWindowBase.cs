@@ -89,7 +89,7 @@ public class UIWindowBase : MonoBehaviour
 		{
 			transform.position = Vector3.Lerp(startPos, endPos, 1 - duration / 0.5f);
 			transform.localScale = Vector3.one * (duration / 0.5f);
-			duration -= Time.fixedUnscaledDeltaTime;
+			duration -= Time.unscaledDeltaTime;
 			return duration > 0;
 		});
 		Close();

@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime => Frame;
-        public static float fixedUnscaledDeltaTime => Frame;
         public static float fixedDeltaTime { get; set; } = Frame;
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup { get; private set; }
