@@ -112,10 +112,7 @@ public class UIManager : MonoBehaviour
 			// asked only once even if they decline.
 			if (!GameData.GetGDPR_Verify() && (GameData.GetGDPR_EUUser() || !GameData.GetGDPR_ADS() || !GameData.GetGDPR_Analytics()))
 			{
-				if (!GameData.GetGDPR_Verify())
-				{
-					GameData.SetGDPR_Verify(true);
-				}
+				GameData.SetGDPR_Verify(true);
 				CloseAllWindow();
 				OpenWindow<UIGDPR>(EUIName.GDPR, win => win.Open(0));
 				yield return null;
