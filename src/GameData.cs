@@ -481,9 +481,9 @@ public class GameData
 					int mod = Convert.ToInt32(uid, 16);
 					// Five modes minus one gives 4, so mod falls in 0..3 and the hash never picks
 					// Mode_OldUser.
-					int oddValue = (Enum.GetValues(typeof(GameModeType)).Length - 1);
-					mod = (oddValue > 0) ? mod % oddValue : 0;
-					Debug.Log("##########AB Test uid New User===========modulo=" + oddValue);
+					int groupCount = (Enum.GetValues(typeof(GameModeType)).Length - 1);
+					mod = (groupCount > 0) ? mod % groupCount : 0;
+					Debug.Log("##########AB Test uid New User===========modulo=" + groupCount);
 					switch (mod)
 					{
 						case 0:

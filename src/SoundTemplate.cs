@@ -26,18 +26,18 @@ public class SoundTemplate
     public static List<SoundTemplate> Lis(params object[] keys)
     {
         Dic();
-        string str1 = string.Empty;
+        string prefix = string.Empty;
         foreach (object key in keys)
         {
-            str1 = str1 + key.ToString() + ":";
+            prefix = prefix + key.ToString() + ":";
         }
 
         List<SoundTemplate> list = new List<SoundTemplate>();
-        foreach (KeyValuePair<string, SoundTemplate> key in msData)
+        foreach (KeyValuePair<string, SoundTemplate> pair in msData)
         {
-            if ((key.Key.ToString() + ":").StartsWith(str1))
+            if ((pair.Key + ":").StartsWith(prefix))
             {
-                list.Add(key.Value);
+                list.Add(pair.Value);
             }
         }
 

@@ -22,18 +22,18 @@ public class StoreTemplate
     public static List<StoreTemplate> Lis(params object[] keys)
     {
         Dic();
-        string str1 = string.Empty;
+        string prefix = string.Empty;
         foreach (object key in keys)
         {
-            str1 = str1 + key.ToString() + ":";
+            prefix = prefix + key.ToString() + ":";
         }
 
         List<StoreTemplate> list = new List<StoreTemplate>();
-        foreach (KeyValuePair<string, StoreTemplate> key in msData)
+        foreach (KeyValuePair<string, StoreTemplate> pair in msData)
         {
-            if ((key.Key.ToString() + ":").StartsWith(str1))
+            if ((pair.Key + ":").StartsWith(prefix))
             {
-                list.Add(key.Value);
+                list.Add(pair.Value);
             }
         }
 

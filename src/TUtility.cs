@@ -32,8 +32,8 @@ public static class TUtility
 		total = total % 3600;
 
 		int min = total / 60;
-		int said = total % 60;
-		return string.Format("{0}:{1}:{2}", hour.ToString().PadLeft(2, '0'), min.ToString().PadLeft(2, '0'), said.ToString().PadLeft(2, '0'));
+		int sec = total % 60;
+		return string.Format("{0}:{1}:{2}", hour.ToString().PadLeft(2, '0'), min.ToString().PadLeft(2, '0'), sec.ToString().PadLeft(2, '0'));
 	}
 
 	public static string GetTimeLED_Day(int total)

@@ -47,8 +47,8 @@ public class UIManager : MonoBehaviour
 
         // The screen diagonal in inches is pixels divided by dpi; 7 inches or more counts as a
         // tablet. If Screen.dpi reports 0 the result is infinity, which counts as a tablet.
-        var pdi = Mathf.Sqrt(Screen.width * Screen.width + Screen.height * Screen.height) / Screen.dpi;
-        if (pdi >= 7.0f)
+        var diagonalInches = Mathf.Sqrt(Screen.width * Screen.width + Screen.height * Screen.height) / Screen.dpi;
+        if (diagonalInches >= 7.0f)
         {
             IsPad = true;
         }
