@@ -45,7 +45,7 @@ public class CrashUnit : MonoBehaviour
         if (collision.rigidbody == null || collision.rigidbody.gameObject.tag != "Bullet") return;
        
         // Only a bullet-tagged rigidbody triggers the shatter.
-        Explosion(UseContractPos? collision.contacts[0].point : (Vector3?)transform.position);
+        Explosion(UseContractPos? collision.contacts[0].point : transform.position);
     }
 
 }

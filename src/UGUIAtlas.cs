@@ -20,7 +20,7 @@ public class UGUIAtlas
     {
         if (!atlas.ContainsKey(type))
         {
-            atlas[type] = Resources.Load<SpriteAtlas>($"UI/Atlas/{type.ToString()}");
+            atlas[type] = Resources.Load<SpriteAtlas>($"UI/Atlas/{type}");
         }
 
         return atlas[type].GetSprite(name);

@@ -43,7 +43,6 @@ public class UIManager : MonoBehaviour
         SceneManager.sceneLoaded += OnSceneLoaded;
 
         Instance = this;
-        var currentSafeOffset = Vector2.zero;
 
         // The screen diagonal in inches is pixels divided by dpi; 7 inches or more counts as a
         // tablet. If Screen.dpi reports 0 the result is infinity, which counts as a tablet.
@@ -56,8 +55,7 @@ public class UIManager : MonoBehaviour
         {
             IsPad = false;
         }
-        currentSafeOffset = Vector2.zero;
-        m_RootWindow.offsetMax = currentSafeOffset;
+        m_RootWindow.offsetMax = Vector2.zero;
         Root_FPS.SetActive(GameSetting.ShowFPS);
     }
 
@@ -236,8 +234,7 @@ public class UIManager : MonoBehaviour
 
     public static PlayerInfoItem CreatPlayerInfoItem(Transform parent)
     {
-        var item = GameObject.Instantiate<PlayerInfoItem>(Resources.Load<PlayerInfoItem>("UI/Unit/PlayerInfo"), parent);
-        return item;
+        return GameObject.Instantiate(Resources.Load<PlayerInfoItem>("UI/Unit/PlayerInfo"), parent);
     }
 
 	public bool GDPRTipsCheckShow()
@@ -274,7 +271,7 @@ public class UIManager : MonoBehaviour
 
 		// The share icon is written to disk only once, and the loaded texture is released right
 		// after.
-		if ((!File.Exists(_url)))
+		if (!File.Exists(_url))
 		{
 			var tex = Resources.Load<Texture2D>("ShareIcon");
 			File.WriteAllBytes(_url, tex.EncodeToPNG());
