@@ -10,7 +10,8 @@ public class ElectricUnit : MonoBehaviour
         // Runs once: it disables itself, so later bullet hits only add effects.
         if (!enabled) return;
         enabled = false;
-        // Leaves its own layer, presumably to drop out of later physics queries.
+        // Moving to layer 0 takes it out of the bombs' overlap mask, so later blasts no longer
+        // pick it up.
         gameObject.layer = 0;
         GetComponent<Rigidbody>().isKinematic = true;
         // Each limb collider of a character is found, so one character can be pushed several
